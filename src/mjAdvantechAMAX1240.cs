@@ -422,9 +422,9 @@ namespace mjAutomationTools
             Int32 res;
             switch (feedback_src)
             {
-                // Actual maps to 0 and Command maps to 1. Any other enum value fails before the
+                // ExternalFeedback maps to 0 and Command maps to 1. Any other enum value fails before the
                 // hardware is touched.
-                case mjFeedbackSource.Actual:
+                case mjFeedbackSource.ExternalFeedback:
                     res =AMONetLib.AMONet._mnet_m4_set_feedback_src(m_ring_id, m_device_ip, (UInt16)axis_id, 0);
                     break;
                 case mjFeedbackSource.Command:
@@ -458,7 +458,7 @@ namespace mjAutomationTools
             UInt16 input_src;
             switch (pulse_input_mode)
             {
-                case mjPulseInputMode.None:
+                case mjPulseInputMode.AB_Phase_1X:
                     input_src = 0;
                     break;
                 case mjPulseInputMode.AB_Phase_2X:
@@ -509,7 +509,7 @@ namespace mjAutomationTools
             UInt16 output_mode;
             switch (pulse_output_mode)
             {
-                case mjPulseOutputMode.None:
+                case mjPulseOutputMode.OUT_FallEdge_DIR_High:
                     output_mode = 0;
                     break;
                 case mjPulseOutputMode.OUT_RiseEdge_DIR_High:
@@ -538,7 +538,7 @@ namespace mjAutomationTools
                     m_log_file.WriteLog(this.m_name + " - " + m_last_error);
                     return false;
             }
-            // The output codes 1 to 7 follow the order of the cases below, and None is 0.
+            // The output codes 1 to 7 follow the order of the cases above, and OUT_FallEdge_DIR_High is 0.
             res = AMONetLib.AMONet._mnet_m4_set_pls_outmode(m_ring_id, m_device_ip, (UInt16)axis_id, output_mode);
             if (res < 0)
             {
@@ -563,7 +563,7 @@ namespace mjAutomationTools
             UInt16 limit_mode;
             switch (stop_mode)
             {
-                case mjStopMode.Abrupt:
+                case mjStopMode.Immediately:
                     limit_mode = 0;
                     break;
                 case mjStopMode.SlowDown:
@@ -574,7 +574,7 @@ namespace mjAutomationTools
                     m_log_file.WriteLog(this.m_name + " - " + m_last_error);
                     return false;
             }
-            // Abrupt maps to 0 and slow-down maps to 1. The alarm stop setting uses the same
+            // Immediately maps to 0 and slow-down maps to 1. The alarm stop setting uses the same
             // mapping.
             res = AMONetLib.AMONet._mnet_m4_set_el(m_ring_id, m_device_ip, (UInt16)axis_id, limit_mode);
             if (res < 0)
@@ -730,7 +730,7 @@ namespace mjAutomationTools
             UInt16 stop_config;
             switch (stop_mode)
             {
-                case mjStopMode.Abrupt:
+                case mjStopMode.Immediately:
                     stop_config = 0;
                     break;
                 case mjStopMode.SlowDown:
@@ -768,7 +768,7 @@ namespace mjAutomationTools
             {
                 // The library codes used here are 1 for ORG plus EL, 6 for EL only and 0 for
                 // single ORG. These codes are not in enum order.
-                case mjHomeMode.OrignORGandELlimit:
+                case mjHomeMode.TwiceORG:
                     home_sig_sel = 1;
                     break;
                 case mjHomeMode.OnlyEL:

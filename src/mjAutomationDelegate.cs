@@ -17,6 +17,13 @@ namespace mjAutomationTools
             m_data = data;
         }
 
+        /// <summary>
+        /// Carries a motion: its Name as Key and the motion itself as Data.
+        /// </summary>
+        public mjMotionEventArgs(mjMotionSteps motion) : this(motion.Name, new object[] { motion })
+        {
+        }
+
         private object[] m_data;
 
         public object[] Data
@@ -41,33 +48,6 @@ namespace mjAutomationTools
 
     #region  mjCaptureDone
 
-    //影像擷取請求完成事件傳入的變數名稱
-    public class mjCaptureDoneEventArgs : System.EventArgs
-    {
-        /// <summary>
-        /// Both buffers are stored as given and may be null; receivers must check before use.
-        /// </summary>
-        public mjCaptureDoneEventArgs(mjICaptureBuffer sbuffer, mjICaptureBuffer cbuffer)
-        {
-            m_source_buffer = sbuffer;
-            m_color_buffer = cbuffer;
-        }
-
-        private mjICaptureBuffer m_source_buffer;
-        private mjICaptureBuffer m_color_buffer;
-
-        public mjICaptureBuffer SourceBuffer
-        {
-            get { return m_source_buffer; }
-        }
-
-        public mjICaptureBuffer ColorBuffer
-        {
-            get { return m_color_buffer; }
-        }
-    }
-
-
     /// <summary>
     /// 影像擷取完成的Delegate
     /// </summary>
@@ -77,44 +57,8 @@ namespace mjAutomationTools
 
     #region mjCaptureNotify
 
-    //通知影像擷取程式，系統當時的狀態
-    public class mjCaptureNotifyEventArgs : System.EventArgs
-    {
-        /// <summary>
-        /// Carries a notify kind with the current source and color buffers, which are stored as
-        /// given.
-        /// </summary>
-        public mjCaptureNotifyEventArgs(mjCaptureNotify notify, mjICaptureBuffer src_buff, mjICaptureBuffer color_buf)
-        {
-            m_notify = notify;
-            //< 通知種類
-            m_source_buffer = src_buff;
-            m_color_buffer = color_buf;
-        }
-
-        private mjCaptureNotify m_notify;
-        private mjICaptureBuffer m_source_buffer;
-        private mjICaptureBuffer m_color_buffer;
-
-        public mjICaptureBuffer SourceBuffer
-        {
-            get { return m_source_buffer; }
-        }
-
-        public mjICaptureBuffer ColorBuffer
-        {
-            get { return m_color_buffer; }
-        }
-
-        public mjCaptureNotify Notify
-        {
-            get { return m_notify; }
-        }
-    }
-
-
     /// <summary>
-    /// Handlers get the notify kind and buffers of the capture at that moment.
+    /// Handlers get the message of what the capture reported at that moment.
     /// </summary>
     public delegate void mjCaptureNotifyEventHandler(object sender, mjCaptureNotifyEventArgs e);
     #endregion

@@ -30,18 +30,6 @@ namespace mjAutomationTools
     #endregion
 
 
-    #region  mjCaptureDevice
-    /// <summary>
-    /// 擷取卡裝置類型
-    /// </summary>
-    public enum mjCaptureDeviceType
-    {
-        //輸入邏輯的Frame Grabber類型
-        GrabLinkFull = 0, //GrabLinkFull 類型卡，CoaXPress卡皆可使用
-    }
-    #endregion
-
-
     #region  Area Scan Camera Setting 
     /// <summary>
     /// Trigger來源

@@ -1,5 +1,6 @@
 using Euresys.MultiCam;
-using mjUtility;
+using IniF = mjUtility.IniF;
+using LogF = mjUtility.LogF;
 using System;
 
 namespace mjAutomationTools
@@ -113,7 +114,7 @@ namespace mjAutomationTools
                 return false;
             }
 
-            if (m_control_device.DeviceType == mjCaptureControlDeviceType.EURESYS_GRABLINK_FULL)
+            if (m_control_device.DeviceType == mjCaptureDeviceType.EuresysGrabLinkFull)
             {
                 // The delegate is kept in a field so the garbage collector does not collect it
                 // while native code still holds the callback. Only the full GrabLink device type

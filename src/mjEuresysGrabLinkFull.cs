@@ -1,5 +1,5 @@
 using System;
-using mjUtility;
+using IniF = mjUtility.IniF;
 using Euresys.MultiCam;
 
 namespace mjAutomationTools
@@ -92,7 +92,7 @@ namespace mjAutomationTools
         /// </summary>
         public mjEuresysGrabLinkFull(bool online) : base(online, 1)
         {
-            m_device_type = mjCaptureDeviceType.GrabLinkFull;
+            m_device_type = mjCaptureDeviceType.EuresysGrabLinkFull;
 
             m_channel_instance = new uint[1];
         }
@@ -587,16 +587,16 @@ namespace mjAutomationTools
 
             if (!m_online) return true;
 
-            // OneShot and Continuous both use WEB acquisition and differ only in LineRateMode:
-            // PERIOD for OneShot, PULSE for Continuous. Both repeat the trigger after each
+            // FreeRun and Continuous both use WEB acquisition and differ only in LineRateMode:
+            // PERIOD for FreeRun, PULSE for Continuous. Both repeat the trigger after each
             // sequence.
-            if (acquisition_mode == mjAcquisitionMode.OneShot)
+            if (acquisition_mode == mjAcquisitionMode.FreeRun)
             {
                 if (!SetAcquisitionMode(channel_id, "WEB")) return false;
 
                 // If the trigger mode matches none of these branches, TrigMode is left unchanged
                 // while the other parameters are still written.
-                if (acquisition_trigger_mode == mjAcquisitionTriggerMode.None)
+                if (acquisition_trigger_mode == mjAcquisitionTriggerMode.Immediate)
                 {
                     if (!SetTriggerMode(channel_id, "IMMEDIATE")) return false;
                 }
@@ -619,7 +619,7 @@ namespace mjAutomationTools
             { 
                 if (!SetAcquisitionMode(channel_id, "WEB")) return false;
 
-                if (acquisition_trigger_mode == mjAcquisitionTriggerMode.None)
+                if (acquisition_trigger_mode == mjAcquisitionTriggerMode.Immediate)
                 {
                     if (!SetTriggerMode(channel_id, "IMMEDIATE")) return false;
                 }
@@ -641,7 +641,7 @@ namespace mjAutomationTools
             else if (acquisition_mode == mjAcquisitionMode.Designed)
             {
                 // Designed mode uses PAGE acquisition with NextTrigMode SAME. It has no branch for
-                // None, so in that case TrigMode keeps its previous value.
+                // Immediate, so in that case TrigMode keeps its previous value.
                 if (!SetAcquisitionMode(channel_id, "PAGE")) return false;
 
                 if (acquisition_trigger_mode == mjAcquisitionTriggerMode.HardTrigger)

@@ -407,9 +407,9 @@ namespace mjAutomationTools
                     for (int ti = m_parallel_motion.Count - 1; ti >= 0; ti--)
                     {
                         mjMotionSteps motion_step = m_parallel_motion[ti];
-                        // A parallel motion still in Wait has not run yet, so this is its start;
+                        // A parallel motion still in Waiting has not run yet, so this is its start;
                         // it gets BeforeMotionStart but no start event.
-                        if (motion_step.State == mjMotionStepState.Wait)
+                        if (motion_step.State == mjMotionStepState.Waiting)
                         {
                             BeforeMotionStart(motion_step);
                         }

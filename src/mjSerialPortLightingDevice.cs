@@ -3,7 +3,7 @@ namespace mjAutomationTools
     using System;
     using System.IO.Ports;
     using System.Threading;
-    using mjUtility;
+    using IniF = mjUtility.IniF;
 
 
     /// <summary>
