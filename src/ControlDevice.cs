@@ -153,9 +153,8 @@ namespace mjAutomationTools
         /// <param name="on">New status.</param>
         public void UpdateStatus(bool on)
         {
-            // This check uses the state from before the update, so SignalActive or SignalNormal is
-            // raised on every call for the previous level, not the new one.
-            if(m_normal_low == m_is_on) 
+            // SignalActive or SignalNormal is raised on every call for the new level.
+            if(m_normal_low == on) 
             {
                 if (SignalActive != null) { SignalActive(this, new EventArgs()); }
             }

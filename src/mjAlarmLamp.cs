@@ -168,6 +168,31 @@ namespace mjAutomationTools
         }
 
         /// <summary>
+        /// Starts beeping on a background thread, unless it is beeping already.
+        /// </summary>
+        public void StartBuzzer()
+        {
+            lock (m_buzzer_locker)
+            {
+                m_buzzer_stop = false;
+                if (m_buzzer_thread == null || !m_buzzer_thread.IsAlive)
+                {
+                    m_buzzer_thread = new Thread(ThreadBuzzer);
+                    m_buzzer_thread.IsBackground = true;
+                    m_buzzer_thread.Start();
+                }
+            }
+        }
+
+        /// <summary>
+        /// The beeping thread leaves the buzzer off when it ends.
+        /// </summary>
+        public void StopBuzzer()
+        {
+            m_buzzer_stop = true;
+        }
+
+        /// <summary>
         /// Unlike the lights, these require BuzzerPin to be assigned.
         /// </summary>
         public void BuzzerOn()

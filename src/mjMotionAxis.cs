@@ -362,6 +362,7 @@ namespace mjAutomationTools
         public mjMotionAxis(bool online, int axis_id, mjMotionControlDevice control_device, int device_axis_id)
         {
             m_online = online;
+            m_axis_id = axis_id;
             m_device_axis_id = device_axis_id;
 
             if (m_device_axis_id < 0 || m_device_axis_id >= control_device.MaxAxisNum) m_control_device = null;

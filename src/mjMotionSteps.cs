@@ -130,7 +130,7 @@ namespace mjAutomationTools
 
             m_motion_step_list = new Collection<mjMotionSteps>();
         }
-        private mjMergeMultiMotionSteps(string name, bool trigger_event, params mjMotionSteps[] motion_steps) : base()
+        public mjMergeMultiMotionSteps(string name, bool trigger_event, params mjMotionSteps[] motion_steps) : base()
         {
             m_now_step = -1;
             m_trigger_event = trigger_event;
@@ -160,9 +160,13 @@ namespace mjAutomationTools
             if (m_now_motion_step != null)
             {
                 m_now_motion_step.Run();
-                // Only Finish advances; a sub-motion in Error keeps being run and its error is not
-                // passed up to this motion's State.
-                if (m_now_motion_step.State == mjMotionStepState.Finish)
+                // Finish advances; a sub-motion in Error ends this motion in Error with its message.
+                if (m_now_motion_step.State == mjMotionStepState.Error)
+                {
+                    m_msg = m_now_motion_step.Message;
+                    m_state = mjMotionStepState.Error;
+                }
+                else if (m_now_motion_step.State == mjMotionStepState.Finish)
                 {
                     m_now_step += 1;
                     if (m_now_step < m_motion_step_list.Count)
@@ -177,7 +181,7 @@ namespace mjAutomationTools
             }
         }
 
-        private void AddMotionStep(mjMotionSteps motion_step)
+        public void AddMotionStep(mjMotionSteps motion_step)
         {
             m_motion_step_list.Add(motion_step);
         }
