@@ -756,6 +756,10 @@ namespace mjAutomationTools
                     {
                         tcamera = new mjMono16KCamera(m_online, ti, m_capture_devices[device_id], device_channel_id);
                     }
+                    else if (camera_type == "Color4K")
+                    {
+                        tcamera = new mjColor4KCamera(m_online, ti, m_capture_devices[device_id], device_channel_id);
+                    }
                     if (tcamera == null)
                     {
                         return false;

@@ -172,16 +172,16 @@ namespace AMONetLib
         #endregion
 
         #region AMAX-1240 motion modules
+        /// <summary>
+        /// Brings up the motion module at (ring, ip) with its four axes reset.
+        /// </summary>
         public static short _mnet_m4_initial(ushort ring_no, ushort device_ip)
         {
             lock (s_locker)
             {
                 short res = CheckRing(ring_no);
                 if (res != 0) return res;
-                if (!s_motion_modules.ContainsKey(ring_no * 256 + device_ip))
-                {
-                    s_motion_modules[ring_no * 256 + device_ip] = new[] { new Axis(), new Axis(), new Axis(), new Axis() };
-                }
+                s_motion_modules[ring_no * 256 + device_ip] = new[] { new Axis(), new Axis(), new Axis(), new Axis() };
                 return 0;
             }
         }

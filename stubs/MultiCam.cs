@@ -126,7 +126,7 @@ namespace Euresys.MultiCam
 
             #region parameters
             /// <summary>
-            /// Reads a parameter: the board answers DriverIndex, the configuration object the
+            /// Reads a parameter: board n answers DriverIndex n, the configuration object the
             /// error texts, a channel its BufferPitch from Hactive_Px and ColorFormat.
             /// </summary>
             private static int Get(uint instance, string name, out string value)
@@ -135,9 +135,9 @@ namespace Euresys.MultiCam
                 lock (s_locker)
                 {
                     if (!s_opened) return MC_DRIVER_NOT_OPENED;
-                    if (instance == BOARD && name == "DriverIndex")
+                    if (instance >= BOARD && name == "DriverIndex")
                     {
-                        value = "0";
+                        value = Text(instance - BOARD);
                         return MC_OK;
                     }
                     uint code;
