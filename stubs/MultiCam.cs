@@ -366,7 +366,7 @@ namespace Euresys.MultiCam
                     CALLBACK callback;
                     lock (s_locker)
                     {
-                        if (channel.Params["ChannelState"] != "ACTIVE") return;
+                        if (channel.Params["ChannelState"] != "ACTIVE" || channel.Acquisition != Thread.CurrentThread) return;
                         foreach (uint handle in channel.Surfaces)
                         {
                             if (s_instances[handle].Params["SurfaceState"] != "FREE") continue;
@@ -388,7 +388,7 @@ namespace Euresys.MultiCam
                 }
                 lock (s_locker)
                 {
-                    channel.Params["ChannelState"] = "IDLE";
+                    if (channel.Acquisition == Thread.CurrentThread) channel.Params["ChannelState"] = "IDLE";
                 }
             }
             #endregion

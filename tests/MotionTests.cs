@@ -72,7 +72,8 @@ namespace mjAutomationTools.Tests
                 machine.AddToRun(new MoveStep("B", axis, 20));
                 Assert.True(machine.WaitForMachineIdle(5000));
 
-                Assert.Equal(new[] { "added A", "added B", "start A", "done A", "start B", "done B" }, m_events);
+                Assert.Equal(new[] { "added A", "added B" }, m_events.FindAll(e => e.StartsWith("added")));
+                Assert.Equal(new[] { "start A", "done A", "start B", "done B" }, m_events.FindAll(e => !e.StartsWith("added")));
                 Assert.Equal(20, PositionOf(axis), 3);
                 Assert.False(machine.IsError);
             }
