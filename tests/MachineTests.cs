@@ -20,7 +20,7 @@ namespace mjAutomationTools.Tests
                 Assert.Equal(2, machine.MotionAxes[0].SpeedTemplate.Count);
                 Assert.IsType<mjMono16KCamera>(machine.Cameras[0]);
                 Assert.IsType<mjColor4KCamera>(machine.Cameras[1]);
-                Assert.True(machine.FPS > 0);
+                Assert.True(Settings.WaitFor(() => machine.FPS > 0));
             }
         }
 
