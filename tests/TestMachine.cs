@@ -17,6 +17,7 @@ namespace mjAutomationTools.Tests
         public mjMotionControlDevices MotionDevices => m_motion_devices;
         public mjIOControlDevices IODevices => m_io_devices;
         public mjCaptureControlDevices CaptureDevices => m_capture_devices;
+        public mjSerialPortLightingDevices LightingDevices => m_lighting_drivers;
 
         protected override bool InitialComponents() => true;
 
