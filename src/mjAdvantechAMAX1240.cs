@@ -422,8 +422,8 @@ namespace mjAutomationTools
             Int32 res;
             switch (feedback_src)
             {
-                // ExternalFeedback maps to 0 and Command maps to 1. Any other enum value fails before the
-                // hardware is touched.
+                // ExternalFeedback maps to 0 and Command maps to 1. Any other enum value fails before
+                // the hardware is touched.
                 case mjFeedbackSource.ExternalFeedback:
                     res =AMONetLib.AMONet._mnet_m4_set_feedback_src(m_ring_id, m_device_ip, (UInt16)axis_id, 0);
                     break;
@@ -538,7 +538,8 @@ namespace mjAutomationTools
                     m_log_file.WriteLog(this.m_name + " - " + m_last_error);
                     return false;
             }
-            // The output codes 1 to 7 follow the order of the cases above, and OUT_FallEdge_DIR_High is 0.
+            // The output codes 1 to 7 follow the order of the cases above, and
+            // OUT_FallEdge_DIR_High is 0.
             res = AMONetLib.AMONet._mnet_m4_set_pls_outmode(m_ring_id, m_device_ip, (UInt16)axis_id, output_mode);
             if (res < 0)
             {

@@ -4,12 +4,6 @@ namespace mjAutomationTools.Tests
 {
     public class AxisTests
     {
-        private static double Position(mjMotionAxis axis)
-        {
-            Assert.True(axis.GetPositionMM(out double pos), axis.LastError);
-            return pos;
-        }
-
         [Fact]
         public void AMoveOfNMillimetres_ReadsBackNMillimetresThroughTheCard()
         {
@@ -20,7 +14,7 @@ namespace mjAutomationTools.Tests
                 Assert.True(x.SetMoveSpeed("S2"), x.LastError);
 
                 Assert.True(x.T_MoveAbsoluteMM(12.5), x.LastError);
-                Assert.Equal(12.5, Position(x), 6);
+                Assert.Equal(12.5, Settings.Position(x), 6);
                 Assert.True(x.GetCommandMM(out double cmd));
                 Assert.Equal(12.5, cmd, 6);
                 Assert.True(x.S_MoveRelativeMM(-2.5));
@@ -33,7 +27,7 @@ namespace mjAutomationTools.Tests
                 Assert.True(x.GetPositionPulse(out int pulse));
                 Assert.Equal(21000, pulse);
                 Assert.True(x.S_MoveAbsolutePulse(3000));
-                Assert.Equal(1.5, Position(x), 6);
+                Assert.Equal(1.5, Settings.Position(x), 6);
                 Assert.True(x.IsMotionDone);
             }
         }
@@ -45,12 +39,12 @@ namespace mjAutomationTools.Tests
             {
                 mjMotionAxis x = machine.MotionAxes[0];
                 Assert.True(x.T_MoveForward(), x.LastError);
-                Assert.True(Settings.WaitFor(() => Position(x) > 0.1));
+                Assert.True(Settings.WaitFor(() => Settings.Position(x) > 0.1));
                 Assert.False(x.IsMotionDone);
                 Assert.True(x.DecelerateStop());
                 Assert.True(x.IsMotionDone);
-                double stopped = Position(x);
-                Assert.Equal(stopped, Position(x));
+                double stopped = Settings.Position(x);
+                Assert.Equal(stopped, Settings.Position(x));
 
                 Assert.True(x.T_MoveBackward());
                 Assert.True(x.EmergencyStop());
@@ -65,14 +59,14 @@ namespace mjAutomationTools.Tests
                 Assert.Contains("無此運動模式", x.LastError);
 
                 Assert.True(x.HomeMove());
-                Assert.Equal(0, Position(x));
+                Assert.Equal(0, Settings.Position(x));
                 Assert.True(x.RefreshAxisStatus());
                 Assert.True(x.InOrigin);
                 Assert.True(x.InPosition);
 
                 Assert.True(x.T_MoveAbsoluteMM(3));
                 Assert.True(x.ResetPosition());
-                Assert.Equal(0, Position(x));
+                Assert.Equal(0, Settings.Position(x));
                 Assert.True(x.ServoOn(false));
                 Assert.True(x.RefreshAxisStatus());
                 Assert.False(x.IsEnabled);
@@ -109,7 +103,7 @@ namespace mjAutomationTools.Tests
             var offline = new mjMotionAxis(false, 0, device, 0);
             Assert.True(offline.Initial(Settings.Section("MotionAxis0")));
             Assert.True(offline.T_MoveAbsoluteMM(50));
-            Assert.Equal(0, Position(offline));
+            Assert.Equal(0, Settings.Position(offline));
             offline.SimulationMotionDoneStatus(false);
             Assert.False(offline.IsMotionDone);
         }

@@ -56,12 +56,6 @@ namespace mjAutomationTools.Tests
             return machine;
         }
 
-        private static double PositionOf(mjMotionAxis axis)
-        {
-            Assert.True(axis.GetPositionMM(out double pos));
-            return pos;
-        }
-
         [Fact]
         public void AddToRun_RunsQueuedMotionsInOrderWithTheirEvents()
         {
@@ -74,7 +68,7 @@ namespace mjAutomationTools.Tests
 
                 Assert.Equal(new[] { "added A", "added B" }, m_events.FindAll(e => e.StartsWith("added")));
                 Assert.Equal(new[] { "start A", "done A", "start B", "done B" }, m_events.FindAll(e => !e.StartsWith("added")));
-                Assert.Equal(20, PositionOf(axis), 3);
+                Assert.Equal(20, Settings.Position(axis), 3);
                 Assert.False(machine.IsError);
             }
         }
@@ -97,8 +91,8 @@ namespace mjAutomationTools.Tests
                 held.Hold = false;
                 Assert.True(machine.WaitForMachineIdle(5000));
                 Assert.Equal(new[] { "run held", "run parallel", "run replacement" }, MoveStep.Log);
-                Assert.Equal(9, PositionOf(x), 3);
-                Assert.Equal(3, PositionOf(machine.MotionAxes[1]), 3);
+                Assert.Equal(9, Settings.Position(x), 3);
+                Assert.Equal(3, Settings.Position(machine.MotionAxes[1]), 3);
             }
         }
 
@@ -130,7 +124,7 @@ namespace mjAutomationTools.Tests
                 Assert.True(machine.WaitForMachineIdle(5000));
                 Assert.Equal(new[] { "run A", "run B" }, MoveStep.Log);
                 Assert.Equal(mjMotionStepState.Finish, merged.State);
-                Assert.Equal(8, PositionOf(axis), 3);
+                Assert.Equal(8, Settings.Position(axis), 3);
 
                 var failing = new mjMergeMultiMotionSteps("failing", true);
                 failing.AddMotionStep(new MoveStep("C", axis, 2, "part C failed"));

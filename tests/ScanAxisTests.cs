@@ -4,12 +4,6 @@ namespace mjAutomationTools.Tests
 {
     public class ScanAxisTests
     {
-        private static double Position(mjMotionAxis axis)
-        {
-            Assert.True(axis.GetPositionMM(out double pos), axis.LastError);
-            return pos;
-        }
-
         [Fact]
         public void StandbyAndScanMoves_ReachThePositionsTheSettingsGive()
         {
@@ -19,26 +13,26 @@ namespace mjAutomationTools.Tests
                 Assert.True(scan.SetScanLengthMM(100));
                 Assert.True(scan.SetTriggerIntervalMM(10, 0.5));
                 Assert.True(scan.StandbyMove(), scan.LastError);
-                Assert.Equal(5, Position(scan), 6);
+                Assert.Equal(5, Settings.Position(scan), 6);
                 Assert.True(scan.ScanMove(), scan.LastError);
-                Assert.Equal(112, Position(scan), 6);
+                Assert.Equal(112, Settings.Position(scan), 6);
                 Assert.True(scan.StopTrigger());
 
                 Assert.True(scan.SetScanDirection(mjScanDirection.ScanNegtive));
                 Assert.True(scan.StandbyMove());
-                Assert.Equal(15, Position(scan), 6);
+                Assert.Equal(15, Settings.Position(scan), 6);
                 Assert.True(scan.ScanPositionMove());
-                Assert.Equal(-92, Position(scan), 6);
+                Assert.Equal(-92, Settings.Position(scan), 6);
 
                 Assert.True(scan.SetTriggerTableMM(new[] { 20.0, 25.0, 30.0 }));
                 Assert.True(scan.SetScanDoneDistanceMM(1));
                 Assert.True(scan.SetScanStandbyDistanceMM(3));
                 Assert.True(scan.ScanMove(), scan.LastError);
-                Assert.Equal(20 - 100 - 1, Position(scan), 6);
+                Assert.Equal(20 - 100 - 1, Settings.Position(scan), 6);
                 Assert.True(scan.SetScanTripMM(40, 10));
                 Assert.True(scan.SetTriggerPositionMM(40));
                 Assert.True(scan.StandbyMove());
-                Assert.Equal(43, Position(scan), 6);
+                Assert.Equal(43, Settings.Position(scan), 6);
                 Assert.True(scan.StartTrigger());
             }
         }
@@ -56,7 +50,7 @@ namespace mjAutomationTools.Tests
                 Assert.False(scan.ScanPositionMove());
                 Assert.False(scan.SetTriggerTableMM(new double[0]));
                 Assert.False(scan.StandbyMove());
-                Assert.Equal(0, Position(scan));
+                Assert.Equal(0, Settings.Position(scan));
             }
         }
     }

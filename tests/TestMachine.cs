@@ -67,6 +67,12 @@ namespace mjAutomationTools.Tests
             return new IniFile(old_line == null ? PathOf("machine.ini") : Variant(old_line, new_line))[section_name];
         }
 
+        public static double Position(mjMotionAxis axis)
+        {
+            Assert.True(axis.GetPositionMM(out double pos), axis.LastError);
+            return pos;
+        }
+
         /// <summary>
         /// Polls until the condition holds or two seconds pass.
         /// </summary>
