@@ -71,9 +71,13 @@ namespace Euresys.MultiCam
                 return MC_OK;
             }
 
+            /// <summary>
+            /// Only the named model CHANNEL is known here.
+            /// </summary>
             public static int McCreate(uint model_instance, out uint instance)
             {
-                return McCreateNm(model_instance == 0x8000FFFF ? "CHANNEL" : "", out instance);
+                instance = 0;
+                return MC_INVALID_VALUE;
             }
 
             public static int McCreateNm(string model_name, out uint instance)
