@@ -97,40 +97,24 @@ namespace AMONetLib
             return 0;
         }
 
-        public static short _mnet_set_ring_config(ushort ring_no, ushort config)
+        /// <summary>
+        /// A ring is configured, reset and started in that order.
+        /// </summary>
+        private static short StepRing(ushort ring_no, int needed_state, int new_state)
         {
             lock (s_locker)
             {
                 if (!s_card_opened) return ERR_CARD_NOT_OPENED;
                 if (ring_no > 1) return ERR_INVALID_RING;
-                s_ring_state[ring_no] = 1;
+                if (s_ring_state[ring_no] < needed_state) return ERR_RING_NOT_STARTED;
+                s_ring_state[ring_no] = new_state;
                 return 0;
             }
         }
 
-        public static short _mnet_reset_ring(ushort ring_no)
-        {
-            lock (s_locker)
-            {
-                if (!s_card_opened) return ERR_CARD_NOT_OPENED;
-                if (ring_no > 1) return ERR_INVALID_RING;
-                if (s_ring_state[ring_no] < 1) return ERR_RING_NOT_STARTED;
-                s_ring_state[ring_no] = 2;
-                return 0;
-            }
-        }
-
-        public static short _mnet_start_ring(ushort ring_no)
-        {
-            lock (s_locker)
-            {
-                if (!s_card_opened) return ERR_CARD_NOT_OPENED;
-                if (ring_no > 1) return ERR_INVALID_RING;
-                if (s_ring_state[ring_no] < 2) return ERR_RING_NOT_STARTED;
-                s_ring_state[ring_no] = 3;
-                return 0;
-            }
-        }
+        public static short _mnet_set_ring_config(ushort ring_no, ushort config) => StepRing(ring_no, 0, 1);
+        public static short _mnet_reset_ring(ushort ring_no) => StepRing(ring_no, 1, 2);
+        public static short _mnet_start_ring(ushort ring_no) => StepRing(ring_no, 2, 3);
 
         public static short _mnet_stop_ring(ushort ring_no)
         {
