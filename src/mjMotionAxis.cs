@@ -970,9 +970,7 @@ namespace mjAutomationTools
                 return false;
             }
 
-            // The command count is also divided by the encoder factor. When the two PPR values
-            // differ, this does not invert MM_To_Pulse.
-            cmd = (c / (double)m_encoder_ppm);
+            cmd = (c / (double)m_cmd_ppm);
             return true;
         }
 

@@ -17,8 +17,8 @@ namespace mjAutomationTools.Tests
                 Assert.True(device.SetMoveSpeed(axis, new mjMotionSpeedParam("S", 1, 100, 0.1, 0.1, 0, 0, 1)));
                 Assert.True(device.SetHomeSpeed(axis, new mjMotionSpeedParam("H", 1, 10, 0.1, 0.1, 0, 0, 1)));
                 Assert.True(device.T_MoveRelative(axis, 100 * (axis + 1)), device.LastError);
-                Assert.True(device.GetPosition(axis, out int pos));
-                Assert.Equal(100 * (axis + 1), pos);
+                Assert.True(device.GetCommand(axis, out int moved));
+                Assert.Equal(100 * (axis + 1), moved);
                 Assert.True(device.HomeMove(axis), device.LastError);
                 Assert.True(device.GetCommand(axis, out int cmd));
                 Assert.Equal(0, cmd);
@@ -37,15 +37,15 @@ namespace mjAutomationTools.Tests
         public void TheMoveRatio_ScalesTheFeedbackCounter()
         {
             var device = new mjAdvantechAMAX1240(true);
-            Assert.True(device.Initial(Settings.Section("MotionDevice0", "MoveRatio = 1, 1, 1, 1", "MoveRatio = 1, 2.5, 1, 1")), device.LastError);
-            Assert.True(device.SetMoveSpeed(1, new mjMotionSpeedParam("S", 1, 100, 0.1, 0.1, 0, 0, 1)));
-            Assert.True(device.T_MoveAbsolute(1, 400));
-            Assert.True(device.GetPosition(1, out int pos));
+            Assert.True(device.Initial(Settings.Section("MotionDevice0")), device.LastError);
+            Assert.True(device.SetMoveSpeed(0, new mjMotionSpeedParam("S", 1, 100, 0.1, 0.1, 0, 0, 1)));
+            Assert.True(device.T_MoveAbsolute(0, 400));
+            Assert.True(device.GetPosition(0, out int pos));
             Assert.Equal(1000, pos);
         }
 
         [Theory]
-        [InlineData("MoveRatio = 1, 1, 1, 1", "MoveRatio = 1, 1, 1", "AMAX1240 : MoveRatio 設定錯誤!")]
+        [InlineData("MoveRatio = 2.5, 1, 1, 1", "MoveRatio = 2.5, 1, 1", "AMAX1240 : MoveRatio 設定錯誤!")]
         [InlineData("InputInverse = false, false, false, false", "InputInverse = false, no, false, false", "AMAX1240 : InputInverse 設定錯誤!")]
         [InlineData("HomeMode = 0, 0, 2, 1", "HomeMode = 0, 0, 2, x", "AMAX1240 : HomeMode 設定錯誤!")]
         [InlineData("RingID = 0\nDeviceIP = 1", "RingID = 2\nDeviceIP = 1", "AMAX1240 RingID 設定錯誤!")]

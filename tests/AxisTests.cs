@@ -25,7 +25,7 @@ namespace mjAutomationTools.Tests
 
                 Assert.True(x.T_MoveRelativePulse(1000));
                 Assert.True(x.GetPositionPulse(out int pulse));
-                Assert.Equal(21000, pulse);
+                Assert.Equal(52500, pulse);
                 Assert.True(x.S_MoveAbsolutePulse(3000));
                 Assert.Equal(1.5, Settings.Position(x), 6);
                 Assert.True(x.IsMotionDone);

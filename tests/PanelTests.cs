@@ -35,6 +35,7 @@ namespace mjAutomationTools.Tests
                 Find<Button>(panel, "BTNMoveRel").PerformClick();
                 panel.RefreshComponent();
                 Assert.Equal("7.000", Find<Label>(panel, "LLNowPos").Text);
+                Assert.Equal("7.000", Find<Label>(panel, "LLNowCmd").Text);
                 Assert.Equal(1, Find<Label>(panel, "LLServo").ImageIndex);
                 Assert.Equal(2, Find<Label>(panel, "LLServo").ImageList.Images.Count);
             }
