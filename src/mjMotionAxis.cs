@@ -342,6 +342,7 @@ namespace mjAutomationTools
                 return false;
             }
 
+            m_home_speed = speed;
             return true;
         }
 
@@ -536,6 +537,7 @@ namespace mjAutomationTools
                 return false;
             }
             
+            m_move_speed = m_move_speed_list[speed_name];
             return true;
         }
 
@@ -561,6 +563,7 @@ namespace mjAutomationTools
                 return false;
             }
 
+            m_move_speed = speed;
             return true;
         }
 
