@@ -99,12 +99,6 @@ namespace mjAutomationTools
                 return false;
             }
 
-            // initial values
-            SetImageHeight(section_data["ImageHeight"].ValueInt32);
-            // These go through the property setters, which forward to the device only when online.
-            BufferCount = section_data["BufferCount"].ValueInt32;
-            ExposureTime_us = section_data["ExposureTime"].ValueInt32;
-
             // set camera file
             string cam_file_pathname = section_data["CamFilePathName"].ValueString;
             // A camera file that fails to load aborts Initial, and no callback is registered.
@@ -113,6 +107,12 @@ namespace mjAutomationTools
                 m_last_error = m_control_device.LastError;
                 return false;
             }
+
+            // initial values
+            SetImageHeight(section_data["ImageHeight"].ValueInt32);
+            // These go through the property setters, which forward to the device only when online.
+            BufferCount = section_data["BufferCount"].ValueInt32;
+            ExposureTime_us = section_data["ExposureTime"].ValueInt32;
 
             if (m_control_device.DeviceType == mjCaptureDeviceType.EuresysGrabLinkFull)
             {
