@@ -164,6 +164,7 @@ namespace mjAutomationTools
         /// <param name="max_channel_num">Max number of channels.</param>
         public mjAdptiveLightingDevice(bool online, int max_channel_num) : base(online, max_channel_num)
         {
+            m_driver_type = mjLightingDriverType.Adptive;
         }
         ~mjAdptiveLightingDevice()
         {

@@ -245,11 +245,12 @@ namespace mjAutomationTools
 
     #region  Motion Control Accessory
     /// <summary>
-    /// 燈條驅動器，型號Elluvision
+    /// 燈條驅動器，型號Ellinvision或Adptive
     /// </summary>
     public enum mjLightingDriverType
     {
-        Ellinvision = 0 //型號Ellinvision
+        Ellinvision = 0, //型號Ellinvision
+        Adptive = 1 //型號Adptive
     }
 
     /// <summary>
