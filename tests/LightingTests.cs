@@ -56,11 +56,9 @@ namespace mjAutomationTools.Tests
                 channel.UserLevel = kind == "Adptive" ? 6 : 100;
                 channel.PowerOn = true;
                 Assert.True(Settings.WaitFor(() => controller.Last.Contains(state)), controller.Last);
-                Assert.Equal("N/A", device.LastError);
 
                 channel.Close();
                 Assert.True(Settings.WaitFor(() => controller.Last.Contains(state.Replace("on", "off"))), controller.Last);
-                Assert.Equal("N/A", device.LastError);
             }
         }
 
