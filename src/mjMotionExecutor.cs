@@ -185,8 +185,8 @@ namespace mjAutomationTools
         virtual public void Cloae()
         {
             Stop();
-            m_motion_queue.Clear();
-            m_parallel_motion.Clear();
+            ClearAllMotion();
+            ClearAllParallelMotion(null);
         }
 
         public void WriteLog(string msg)
@@ -199,13 +199,13 @@ namespace mjAutomationTools
 
         /// <summary>
         /// Drops anything still queued and replaces it with this motion; a motion already taken by
-        /// the loop keeps running. State is set to Running before enqueueing so a waiter does not
-        /// see Idle in the gap before the loop picks it up.
+        /// the loop keeps running. State is set to Running under the queue's lock, before
+        /// enqueueing, so a waiter does not see Idle in the gap before the loop picks it up.
         /// </summary>
         public void JustRun(mjMotionSteps motion)
         {
-            m_motion_state = mjMotionExecuteState.Running;
             Monitor.Enter(m_motion_queue);
+            m_motion_state = mjMotionExecuteState.Running;
             m_motion_queue.Clear();
             m_motion_queue.Enqueue(motion);
             Monitor.Exit(m_motion_queue);
@@ -216,9 +216,9 @@ namespace mjAutomationTools
         /// </summary>
         public void AddToRun(mjMotionSteps motion)
         {
-            m_motion_state = mjMotionExecuteState.Running;
             m_is_error = false;
             Monitor.Enter(m_motion_queue);
+            m_motion_state = mjMotionExecuteState.Running;
             m_motion_queue.Enqueue(motion);
             Monitor.Exit(m_motion_queue);
             OnMotionStepAdded(this, new mjMotionEventArgs(motion));
@@ -226,8 +226,8 @@ namespace mjAutomationTools
 
         public void AddParallelToRun(mjMotionSteps motion)
         {
-            m_motion_state = mjMotionExecuteState.Running;
             Monitor.Enter(m_parallel_motion);
+            m_motion_state = mjMotionExecuteState.Running;
             m_parallel_motion.Add(motion);
             Monitor.Exit(m_parallel_motion);
         }
@@ -253,8 +253,8 @@ namespace mjAutomationTools
         }
         /// <summary>
         /// Polls every 30 ms. A timeout of zero or less waits forever, so the overload without a
-        /// timeout passes -1. Returns false only when the timeout passes while the machine is still
-        /// busy.
+        /// timeout passes -1. Returns false when the timeout passes while the machine is still
+        /// busy, or when the loop has ended.
         /// </summary>
         public bool WaitForMachineIdle(double timeout_ms)
         {
@@ -264,6 +264,10 @@ namespace mjAutomationTools
                 if (m_motion_state == mjMotionExecuteState.Idle)
                 {
                     return true;
+                }
+                if (m_main_thread == null || !m_main_thread.IsAlive)
+                {
+                    break;
                 }
                 System.Threading.Thread.Sleep(30);
                 if (timeout_ms > 0)
@@ -340,8 +344,8 @@ namespace mjAutomationTools
         #endregion
         /// <summary>
         /// One pass: refresh hardware status, start or step the current queued motion, step every
-        /// parallel motion, then recompute Idle or Running. Any exception ends the loop silently
-        /// and leaves the state at Stop.
+        /// parallel motion, then recompute Idle or Running. Any exception ends the loop, releases
+        /// the parallel list's lock, sets IsError and LastError and leaves the state at Stop.
         /// </summary>
         virtual protected void MainLoop()
         {
@@ -437,8 +441,10 @@ namespace mjAutomationTools
                     }
                     Monitor.Exit(m_parallel_motion);
 
-                    // Counts are read without the locks, so a motion added right now may show one
-                    // pass of Idle before Running.
+                    // Counts are read under both locks, so a motion added right now is not
+                    // overwritten by Idle.
+                    Monitor.Enter(m_motion_queue);
+                    Monitor.Enter(m_parallel_motion);
                     if (m_now_motion == null && m_motion_queue.Count == 0 && m_parallel_motion.Count == 0)
                     {
                         m_motion_state = mjMotionExecuteState.Idle;
@@ -447,6 +453,8 @@ namespace mjAutomationTools
                     {
                         m_motion_state = mjMotionExecuteState.Running;
                     }
+                    Monitor.Exit(m_parallel_motion);
+                    Monitor.Exit(m_motion_queue);
 
                     System.Threading.Thread.Sleep(m_interval_time_ms);
                     // Smoothed passes per second: the new rate weighs one fifth against four
@@ -455,8 +463,11 @@ namespace mjAutomationTools
                     m_fps = (m_fps * 4 + (double)10000000 / (DateTime.Now.Ticks - start_tick)) / 5;
                 }
             }
-            catch (Exception)
+            catch (Exception e)
             {
+                if (Monitor.IsEntered(m_parallel_motion)) Monitor.Exit(m_parallel_motion);
+                m_is_error = true;
+                LastError = e.Message;
             }
             m_motion_state = mjMotionExecuteState.Stop;
             m_fps = 0;

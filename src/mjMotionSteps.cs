@@ -150,11 +150,17 @@ namespace mjAutomationTools
 
         public override void Run()
         {
-            // The first sub-motion is read on the first Run, so the list must hold at least one
-            // motion by then.
+            base.Run();
+            // The first sub-motion is read on the first Run; a merged motion without any
+            // finishes at once.
             if (m_now_step < 0)
             {
                 m_now_step = 0;
+                if (m_motion_step_list.Count == 0)
+                {
+                    m_state = mjMotionStepState.Finish;
+                    return;
+                }
                 m_now_motion_step = m_motion_step_list[0];
             }
             if (m_now_motion_step != null)

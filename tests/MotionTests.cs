@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using Xunit;
 
 namespace mjAutomationTools.Tests
@@ -12,6 +14,7 @@ namespace mjAutomationTools.Tests
         private readonly double m_target_mm;
         public static readonly List<string> Log = new List<string>();
         public bool Hold;
+        public bool Throws;
 
         public MoveStep(string name, mjMotionAxis axis, double target_mm, string error = null)
         {
@@ -23,6 +26,7 @@ namespace mjAutomationTools.Tests
 
         public override void Run()
         {
+            if (Throws) throw new InvalidOperationException(m_msg);
             if (m_now_step == 0)
             {
                 lock (Log) { Log.Add("run " + m_name); }
@@ -119,6 +123,8 @@ namespace mjAutomationTools.Tests
             using (var machine = StartMachine())
             {
                 var axis = machine.MotionAxes[0];
+                machine.AddToRun(new mjMergeMultiMotionSteps("empty", true));
+                Assert.True(machine.WaitForMachineIdle(5000), machine.LastError);
                 var merged = new mjMergeMultiMotionSteps("merged", true, new MoveStep("A", axis, 4), new MoveStep("B", axis, 8));
                 machine.AddToRun(merged);
                 Assert.True(machine.WaitForMachineIdle(5000));
@@ -135,6 +141,21 @@ namespace mjAutomationTools.Tests
                 Assert.True(machine.IsError);
                 Assert.Equal("part C failed", machine.LastError);
                 Assert.DoesNotContain("run D", MoveStep.Log);
+            }
+        }
+
+        [Fact]
+        public void AParallelMotionThatThrows_EndsTheLoopWithItsErrorAndReleasesTheLock()
+        {
+            using (var machine = StartMachine())
+            {
+                machine.AddParallelToRun(new MoveStep("throwing", machine.MotionAxes[0], 1, "axis X lost") { Throws = true });
+                var wait = Task.Run(() => machine.WaitForMachineIdle());
+                Assert.True(wait.Wait(5000));
+                Assert.False(wait.Result);
+                Assert.True(machine.IsError);
+                Assert.Equal("axis X lost", machine.LastError);
+                Assert.True(Task.Run(() => machine.AddParallelToRun(new MoveStep("after", machine.MotionAxes[0], 1))).Wait(2000));
             }
         }
     }
