@@ -723,8 +723,8 @@ namespace mjAutomationTools
                     phy_logic = 1;
                     break;
                 default:
-                    // An unknown active logic returns false without setting m_last_error or
-                    // writing to the log, unlike the stop-mode branch below.
+                    m_last_error = this.m_name + "設定 Alarm Mode 異常!";
+                    m_log_file.WriteLog(this.m_name + " - " + m_last_error);
                     return false;
             }
 
@@ -1220,9 +1220,14 @@ namespace mjAutomationTools
             if (!m_online) return true;
 
             UInt16 status = 0;
-            // The return code of this call is not checked, so the result rests only on the status
-            // value left in the ref argument. That value starts at zero, which reads as done.
-            AMONetLib.AMONet._mnet_m4_motion_done(m_ring_id, m_device_ip, (UInt16)axis_id, ref status);
+            // A failed query is not taken as done.
+            Int32 res = AMONetLib.AMONet._mnet_m4_motion_done(m_ring_id, m_device_ip, (UInt16)axis_id, ref status);
+            if (res < 0)
+            {
+                m_last_error = this.m_name + "取得運動狀態失敗! error code: " + res.ToString();
+                m_log_file.WriteLog(this.m_name + " - " + m_last_error);
+                return false;
+            }
             // A status of zero is taken to mean the axis has finished its motion. Any non-zero
             // value is reported as still moving.
             if (status==0)
@@ -1329,8 +1334,9 @@ namespace mjAutomationTools
             }
 
             //Fix table 為 1000，Advantech 1240 現在只有這個
+            // A shorter table sends only its own positions.
             res = AMONetLib.AMONet._mnet_m4_set_trigger_comparator_table(m_ring_id, m_device_ip, (UInt16)axis_id,
-                compare_table, 1000);
+                compare_table, Math.Min(compare_table.Length, 1000));
             if (res < 0)
             {
                 m_last_error = this.m_name + "設定觸發失敗! error code: " + res.ToString();

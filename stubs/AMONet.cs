@@ -13,6 +13,7 @@ namespace AMONetLib
         public const short ERR_RING_NOT_STARTED = -3;
         public const short ERR_MODULE_NOT_INITIALED = -4;
         public const short ERR_INVALID_AXIS = -5;
+        public const short ERR_INVALID_PARAMETER = -6;
 
         private class Axis
         {
@@ -257,11 +258,13 @@ namespace AMONetLib
         public static short _mnet_m4_set_trigger_comparator_auto(ushort ring_no, ushort device_ip, ushort axis_no, int start, int end, int interval) => Store(ring_no, device_ip, axis_no, "comparator_auto", new[] { start, end, interval });
 
         /// <summary>
-        /// Takes the first min(count, length) entries of the table.
+        /// Takes the first count entries of the table; a count past its end is refused, where the
+        /// driver would read past the array.
         /// </summary>
         public static short _mnet_m4_set_trigger_comparator_table(ushort ring_no, ushort device_ip, ushort axis_no, double[] table, int count)
         {
-            double[] stored = new double[Math.Max(0, Math.Min(count, table.Length))];
+            if (count < 0 || count > table.Length) return ERR_INVALID_PARAMETER;
+            double[] stored = new double[count];
             Array.Copy(table, stored, stored.Length);
             return Store(ring_no, device_ip, axis_no, "comparator_table", stored);
         }

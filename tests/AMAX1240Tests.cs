@@ -66,6 +66,8 @@ namespace mjAutomationTools.Tests
             device.DeviceIP = 33;
             Assert.False(device.ServoOn(0, true));
             Assert.Equal("AMAX1240Servo On 異常! error code: " + AMONet.ERR_MODULE_NOT_INITIALED, device.LastError);
+            Assert.False(device.IsMotionDone(0));
+            Assert.Equal("AMAX1240取得運動狀態失敗! error code: " + AMONet.ERR_MODULE_NOT_INITIALED, device.LastError);
 
             var offline = new mjAdvantechAMAX1240(false);
             Assert.True(offline.Initial(Settings.Section("MotionDevice0", "DeviceIP = 1", "DeviceIP = 33")));
