@@ -98,6 +98,9 @@ namespace mjAutomationTools
             {
                 return false;
             }
+            // Offline the camera file, callback and values stay off the hardware.
+            if (!m_online) return true;
+            if (m_control_device == null) return false;
 
             // set camera file
             string cam_file_pathname = section_data["CamFilePathName"].ValueString;

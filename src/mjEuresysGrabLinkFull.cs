@@ -97,8 +97,8 @@ namespace mjAutomationTools
             m_channel_instance = new uint[1];
         }
         /// <summary>
-        /// The finalizer deletes the channel through Close. Close itself checks only the online
-        /// flag.
+        /// The finalizer deletes the channel through Close, which skips a channel that was never
+        /// created or is deleted already.
         /// </summary>
         ~mjEuresysGrabLinkFull()
         {
@@ -178,11 +178,12 @@ namespace mjAutomationTools
             return true;
         }
         /// <summary>
-        /// Offline instances never create a channel, so there is nothing to delete.
+        /// Offline instances never create a channel, so there is nothing to delete; a deleted
+        /// channel's handle is cleared.
         /// </summary>
         public override bool Close()
         {
-            if (!m_online) return true;
+            if (!m_online || m_channel_instance[0] == 0) return true;
 
             m_log_file.WriteLog("Delete : Channel");
             if (!mjMultiCamWrapper.Delete(m_channel_instance[0]))
@@ -191,6 +192,7 @@ namespace mjAutomationTools
                 m_log_file.WriteLog(m_last_error);
                 return false;
             }
+            m_channel_instance[0] = 0;
             return true;
         }
 
@@ -663,11 +665,19 @@ namespace mjAutomationTools
             return true;
         }
         /// <summary>
-        /// Sources other than A and B change nothing and return true. There is no channel range
-        /// check here, so the index goes straight to the private setter.
+        /// Sources other than A and B change nothing and return true.
         /// </summary>
         public override bool SetPageTriggerSource(int channel_id, mjPageTriggerSource page_trigger_source)
         {
+            if (channel_id < 0 || channel_id >= m_channel_instance.Length)
+            {
+                m_last_error = "Board ID 錯誤!";
+                m_log_file.WriteLog(m_last_error);
+                return false;
+            }
+
+            if (!m_online) return true;
+
             if (page_trigger_source == mjPageTriggerSource.A)
             {
                 if (!SetTrigLine(channel_id, "IIN1")) return false;
@@ -681,11 +691,19 @@ namespace mjAutomationTools
         }
 
         /// <summary>
-        /// Sources other than A and B change nothing and return true. There is no channel range
-        /// check here, so the index goes straight to the private setter.
+        /// Sources other than A and B change nothing and return true.
         /// </summary>
         public override bool SetLineTriggerSource(int channel_id, mjLineTriggerSource line_trigger_source)
         {
+            if (channel_id < 0 || channel_id >= m_channel_instance.Length)
+            {
+                m_last_error = "Board ID 錯誤!";
+                m_log_file.WriteLog(m_last_error);
+                return false;
+            }
+
+            if (!m_online) return true;
+
             if (line_trigger_source == mjLineTriggerSource.A)
             {
                 if (!SetLineTrigLine(channel_id, "DIN1")) return false;

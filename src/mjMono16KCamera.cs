@@ -163,6 +163,11 @@ namespace mjAutomationTools
             // Online from the settings.
             if (!base.Initial(section_data))
                 return false;
+            // Offline the camera file, callback and values stay off the hardware.
+            if (!m_online)
+                return true;
+            if (m_control_device == null)
+                return false;
             string cam_file_path = section_data["CamFilePathName"].ValueString;
             if (!m_control_device.LoadFromCameraFile(m_device_channel_id, cam_file_path))
             {
@@ -177,7 +182,7 @@ namespace mjAutomationTools
                 (m_control_device as mjEuresysGrabLinkFull).RegisterCallback(m_device_channel_id, m_callback_function);
             }
             // Height, buffer count and exposure are applied after the camera file loads so they
-            // override its values; offline these calls are ignored.
+            // override its values.
             SetImageHeight(section_data["ImageHeight"].ValueInt32);
             BufferCount = section_data["BufferCount"].ValueInt32;
             ExposureTime_us = section_data["ExposureTime"].ValueInt32;

@@ -90,6 +90,11 @@ namespace mjAutomationTools.Tests
             var camera = new mjMono16KCamera(true, 0, grabber, 0);
             Assert.False(camera.Initial(Settings.Section("Camera0", "CamFilePathName = mono16k.cam", "CamFilePathName = missing.cam")));
             Assert.Equal("Cannot set parameter 'CamFile' to value 'missing.cam' : File not found", camera.LastError);
+            Assert.False(new mjMono16KCamera(true, 0, grabber, 1).Initial(Settings.Section("Camera0")));
+            var offline = new mjMono16KCamera(false, 0, grabber, 0);
+            Assert.True(offline.Initial(Settings.Section("Camera0", "CamFilePathName = mono16k.cam", "CamFilePathName = missing.cam")));
+            Assert.True(grabber.Close(), grabber.LastError);
+            Assert.True(grabber.Close(), grabber.LastError);
         }
 
         [Fact]
@@ -102,6 +107,9 @@ namespace mjAutomationTools.Tests
             Assert.True(camera.Live(1));
             Assert.Equal(4096 * 3, camera.ImagePitch);
             Assert.Equal(0, camera.BufferCount);
+            Assert.True(grabber.SetPageTriggerSource(0, mjPageTriggerSource.A));
+            Assert.False(grabber.SetLineTriggerSource(1, mjLineTriggerSource.B));
+            Assert.Equal("Board ID 錯誤!", grabber.LastError);
         }
     }
 }
