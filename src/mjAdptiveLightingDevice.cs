@@ -51,9 +51,8 @@ namespace mjAutomationTools
             string cmd = String.Format("#{0}{1}0{2:X02}", 1, channel_id + 1, 0);   // light on
             byte[] cmd_byte = Encoding.ASCII.GetBytes(cmd);
             byte check_sum = GetCheckSum(cmd_byte);
-            // The checksum is appended as decimal text, so its length varies from one to three
-            // characters.
-            cmd += check_sum.ToString();
+            // The checksum is appended as two hex digits.
+            cmd += check_sum.ToString("X2");
 
             string result;
             if (!SendCommand(cmd, out result, true))
@@ -81,7 +80,7 @@ namespace mjAutomationTools
             string cmd = String.Format("#{0}{1}0{2:X02}", 2, channel_id + 1, 0);   // light off
             byte[] cmd_byte = Encoding.ASCII.GetBytes(cmd);
             byte check_sum = GetCheckSum(cmd_byte);
-            cmd += check_sum.ToString();
+            cmd += check_sum.ToString("X2");
 
             string result;
             if (!SendCommand(cmd, out result, true))
@@ -110,7 +109,7 @@ namespace mjAutomationTools
             string cmd = String.Format("#{0}{1}0{2:X02}", 3, channel_id + 1, lighting_level);   // light level
             byte[] cmd_byte = Encoding.ASCII.GetBytes(cmd);
             byte check_sum = GetCheckSum(cmd_byte);
-            cmd += check_sum.ToString();
+            cmd += check_sum.ToString("X2");
 
             string result;
             if (!SendCommand(cmd, out result, true))
@@ -138,7 +137,7 @@ namespace mjAutomationTools
         /// 取得 byte 陣列的 Check Sum 值
         /// </summary>
         /// <param name="bytes">byte 陣列</param>
-        /// <returns>BCD format</returns>
+        /// <returns>XOR of the bytes</returns>
         private byte GetCheckSum(byte[] bytes)
         {
             // An empty input gives 0.
@@ -149,12 +148,7 @@ namespace mjAutomationTools
             {
                 xor_value = (byte)(xor_value ^ bytes[i]);
             }
-            // 運算轉換為 bcd 的 byte
-            byte ben_value = (byte)(xor_value >> 4);
-            byte low_value = (byte)(xor_value & 0xF);
-            // Each nibble is read as a decimal digit, for example XOR 0x37 gives 3*10+7 = 37;
-            // nibbles above 9 give values that are not BCD.
-            return (byte)((byte)(ben_value * 10) + low_value);
+            return xor_value;
         }
 
         /// <summary>

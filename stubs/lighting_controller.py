@@ -8,7 +8,7 @@ command as the controller would and prints it with the channel's power and level
   Ellinvision: STX 'M' '0' '0' <channel '1'..> <'1' on / '0' off> CR NUL,
                STX 'L' '0' '0' <channel> <three level digits> CR NUL; answer "OK".
   Adptive:     '#' <1 on / 2 off / 3 level> <channel 1..> '0' <level, two hex digits>
-               <checksum in decimal>; answer '#'.
+               <checksum: the XOR of the bytes before it, two hex digits>; answer '#'.
 A command it cannot take is answered "NG". Runs until its standard input closes, then removes the
 link.
 """
@@ -24,7 +24,7 @@ def adptive_checksum(text):
     xor = 0
     for byte in text.encode('ascii'):
         xor ^= byte
-    return str(((xor >> 4) * 10 + (xor & 0xF)) & 0xFF)
+    return '%02X' % xor
 
 
 class Controller:

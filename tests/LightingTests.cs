@@ -42,7 +42,7 @@ namespace mjAutomationTools.Tests
     {
         [Theory]
         [InlineData("Ellinvision", 90, 0, "ch2=on,100")]
-        [InlineData("Adptive", 91, 1, "ch3=on,60")]
+        [InlineData("Adptive", 91, 1, "ch1=on,40")]
         public void AChannelsLevelAndPower_ReachTheControllerAsItsCommands(string kind, int port, int channel_index, string state)
         {
             using (var controller = new LightingController(kind, port))
@@ -53,7 +53,8 @@ namespace mjAutomationTools.Tests
                 Assert.True(Settings.WaitFor(() => controller.Last.EndsWith(" -> " + (kind == "Adptive" ? "#" : "OK") + " | ch1=off,0 ch2=off,0 ch3=off,0 ch4=off,0")), string.Join("\n", controller.Lines));
 
                 var channel = machine.LightingChannels[channel_index];
-                channel.UserLevel = kind == "Adptive" ? 6 : 100;
+                // Adptive level 40 on channel 1 has the checksum 1B.
+                channel.UserLevel = kind == "Adptive" ? 4 : 100;
                 channel.PowerOn = true;
                 Assert.True(Settings.WaitFor(() => controller.Last.Contains(state)), controller.Last);
 
