@@ -13,13 +13,13 @@ namespace mjAutomationTools
             m_input_port_count = 2;
             m_output_port_count = 2;
             m_input_start_port_no = 0;
-            m_output_start_port_no = 0;
+            m_output_start_port_no = 2;
             m_port_pin_size = 8;
 
             for (int i = 0; i < 32; i++)
             {
-                // Indices 0 to 15 become inputs and 16 to 31 outputs, so output pins keep their
-                // overall index, starting at 16.
+                // Indices 0 to 15 become inputs and 16 to 31 outputs; output pins count from 0 on
+                // their own ports, which start at port 2.
                 if (i < 16)
                 {
                     mjInputPin pin = new mjInputPin($"Reserved Input Pin {i}", -1, i);
@@ -27,7 +27,7 @@ namespace mjAutomationTools
                 }
                 else
                 {
-                    mjOutputPin pin = new mjOutputPin($"Reserved Output Pin {i}", -1, i);
+                    mjOutputPin pin = new mjOutputPin($"Reserved Output Pin {i}", -1, i - 16);
                     pin.SwitchChanged += OnDOChanged;
                     m_output_pins.Add(pin);
                 }

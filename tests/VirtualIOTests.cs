@@ -26,7 +26,7 @@ namespace mjAutomationTools.Tests
                 Assert.Equal("Reserved Input Pin 4", io.InputPins[4].Name);
                 Assert.Same(machine.IODevices[2].OutputPins[0], io.OutputPins[32]);
                 Assert.Equal("Table Switch", io.OutputPins[32].Name);
-                Assert.Equal(16, io.OutputPins[32].DevicePinNo);
+                Assert.Equal(0, io.OutputPins[32].DevicePinNo);
             }
         }
 
