@@ -40,6 +40,7 @@ namespace mjAutomationTools
                 Enabled = false;
                 return;
             }
+            Enabled = true;
             LLName.Text = m_input_pin.Name;
             if (m_input_pin.IsActive)
             {

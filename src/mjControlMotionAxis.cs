@@ -364,12 +364,16 @@ namespace mjAutomationTools
         }
 
         /// <summary>
-        /// The current speed boxes are applied before every manual move. An unparsable target is
-        /// ignored without a message.
+        /// The current speed boxes are applied before every manual move, and an unparsable speed
+        /// stops it with a message. An unparsable target is ignored without a message.
         /// </summary>
         private void BTNMoveAbs_Click(object sender, EventArgs e)
         {
-            SetMoveSpeed();
+            if (!SetMoveSpeed())
+            {
+                LLErrorMessage.Text = "Move speed setting fail!";
+                return;
+            }
 
             double target_mm = 0.0;
             if (double.TryParse(TBMoveAbs.Text, out target_mm))
@@ -380,7 +384,11 @@ namespace mjAutomationTools
 
         private void BTNMoveRel_Click(object sender, EventArgs e)
         {
-            SetMoveSpeed();
+            if (!SetMoveSpeed())
+            {
+                LLErrorMessage.Text = "Move speed setting fail!";
+                return;
+            }
 
             double target_mm = 0.0;
             if (double.TryParse(TBMoveRel.Text, out target_mm))

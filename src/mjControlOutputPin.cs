@@ -43,6 +43,7 @@ namespace mjAutomationTools
                 this.Enabled = false;
                 return;
             }
+            this.Enabled = true;
             LLName.Text = m_output_pin.Name;
             // Setting Checked here raises CheckedChanged, which writes the same value back to the
             // pin and sets the highlight colour.
