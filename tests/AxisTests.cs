@@ -11,7 +11,9 @@ namespace mjAutomationTools.Tests
             {
                 mjMotionAxis x = machine.MotionAxes[0];
                 Assert.Equal(2000, x.CommandPPM);
+                Assert.Equal(10, x.HomeSpeed.MaxVelMM, 6);
                 Assert.True(x.SetMoveSpeed("S2"), x.LastError);
+                Assert.Equal("S2", x.MoveSpeed.Name);
 
                 Assert.True(x.T_MoveAbsoluteMM(12.5), x.LastError);
                 Assert.Equal(12.5, Settings.Position(x), 6);
