@@ -47,7 +47,7 @@ namespace mjAutomationTools
 
         public mjMotionSteps()
         {
-            m_state = m_state;
+            m_state = mjMotionStepState.Waiting;
             m_machine = null;
             m_now_step = 0;
             m_merge_steps = false;
