@@ -668,7 +668,7 @@ namespace mjAutomationTools
             Int32 res;
             if (enable)
             {
-                Int16 phy_logic;
+                UInt16 phy_logic;
                 switch (active_logic)
                 {
                     // Active high maps to 0 and active low maps to 1. The alarm and ORG logic
@@ -686,7 +686,7 @@ namespace mjAutomationTools
                 }
                 // Passing 1 enables INP with the given logic. The disable branch sends 0 for both
                 // enable and logic.
-                res = AMONetLib.AMONet._mnet_m4_set_inp(m_ring_id, m_device_ip, (UInt16)axis_id, 1, (UInt16)phy_logic);
+                res = AMONetLib.AMONet._mnet_m4_set_inp(m_ring_id, m_device_ip, (UInt16)axis_id, 1, phy_logic);
             }
             else
             {

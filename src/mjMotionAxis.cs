@@ -951,7 +951,7 @@ namespace mjAutomationTools
 
             // Feedback is converted with the encoder factor, not the command factor that was used
             // to send moves.
-            pos = (p / (double)m_encoder_ppm);
+            pos = p / m_encoder_ppm;
             return true;
         }
 
@@ -973,7 +973,7 @@ namespace mjAutomationTools
                 return false;
             }
 
-            cmd = (c / (double)m_cmd_ppm);
+            cmd = c / m_cmd_ppm;
             return true;
         }
 

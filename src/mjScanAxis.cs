@@ -407,7 +407,7 @@ namespace mjAutomationTools
                 double[] trigger_table = new double[m_trigger_table.Length];
                 for (int i = 0; i < trigger_table.Length; i++)
                 {
-                    trigger_table[i] = ((double) m_trigger_table[i]) * ((double) m_cmd_ppm);
+                    trigger_table[i] = m_trigger_table[i] * m_cmd_ppm;
                 }
 
                 if (!device.SetCompareTable(

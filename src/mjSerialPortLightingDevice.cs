@@ -194,8 +194,8 @@ namespace mjAutomationTools
         /// </summary>
         protected virtual void ComPortSetting(IniF.SectionData section_data)
         {
-            m_synchronous_read_timeout = (int)section_data["SynchronousReadTimeout"].ValueInt32;
-            m_asynchronous_read_timeout = (int)section_data["AsynchronousReadTimeout"].ValueInt32;            
+            m_synchronous_read_timeout = section_data["SynchronousReadTimeout"].ValueInt32;
+            m_asynchronous_read_timeout = section_data["AsynchronousReadTimeout"].ValueInt32;            
 
             if (m_com_port != null)
             {
@@ -210,9 +210,9 @@ namespace mjAutomationTools
             m_com_port = new SerialPort();
 
             m_com_port.PortName = "COM" + section_data["ComPort"].ValueString;
-            m_com_port.BaudRate = (int)section_data["BaudRate"].ValueInt32;
-            m_com_port.ReadTimeout = (int)m_synchronous_read_timeout;   // unit: millisecond
-            m_com_port.WriteTimeout = (int)section_data["WriteTimeout"].ValueInt32;  // unit: millisecond
+            m_com_port.BaudRate = section_data["BaudRate"].ValueInt32;
+            m_com_port.ReadTimeout = m_synchronous_read_timeout;   // unit: millisecond
+            m_com_port.WriteTimeout = section_data["WriteTimeout"].ValueInt32;  // unit: millisecond
             m_com_port.Parity = Parity.None;
             m_com_port.DataBits = 8;
             m_com_port.StopBits = StopBits.One;
