@@ -173,8 +173,7 @@ namespace mjAutomationTools
         {
             // Base settings are read first. A base failure returns before any key of this class is
             // read.
-            bool ret = base.Initial(section_data);
-            if (!ret)
+            if (!base.Initial(section_data))
             {
                 return false;
             }
@@ -1533,14 +1532,14 @@ namespace mjAutomationTools
             // negative limit, 16 origin, 64 emergency, 8192 in position, 16384 enabled. Bits not
             // listed are ignored. For example, a status of 8197 (8192 + 4 + 1) reports ready, in
             // positive limit and in position, with every other flag cleared.
-            axis.IsReady = ((status & 1u) != 0) ? true : false;
-            axis.IsAlarm = ((status & 2u) != 0) ? true : false;
-            axis.InPostiveLimit = ((status & 4u) != 0) ? true : false;
-            axis.InNegtiveLimit = ((status & 8u) != 0) ? true : false;
-            axis.InOrigin = ((status & 16u) != 0) ? true : false;
-            axis.IsEmergency = ((status & 64u) != 0) ? true : false;
-            axis.InPosition = ((status & 8192u) != 0) ? true : false;
-            axis.IsEnabled =((status & 16384u) != 0) ? true : false;
+            axis.IsReady = (status & 1u) != 0;
+            axis.IsAlarm = (status & 2u) != 0;
+            axis.InPostiveLimit = (status & 4u) != 0;
+            axis.InNegtiveLimit = (status & 8u) != 0;
+            axis.InOrigin = (status & 16u) != 0;
+            axis.IsEmergency = (status & 64u) != 0;
+            axis.InPosition = (status & 8192u) != 0;
+            axis.IsEnabled = (status & 16384u) != 0;
             return true;
         }
         public override bool RefreshInputStatus()
