@@ -130,7 +130,7 @@ namespace mjAutomationTools
         /// </summary>
         private double ElapseLoopMS()
         {
-            return ((DateTime.Now.Ticks - m_loop_timer) / 10000.0);
+            return ((DateTime.Now.Ticks - m_loop_timer) / (double)TimeSpan.TicksPerMillisecond);
         }
 
         /// <summary>
@@ -163,8 +163,7 @@ namespace mjAutomationTools
                     break;
                 }
 
-                // Ticks are 100 ns, so dividing by 10000 gives milliseconds.
-                if (((DateTime.Now.Ticks - start_tick) / 10000.0) > wait_time_ms)
+                if (((DateTime.Now.Ticks - start_tick) / (double)TimeSpan.TicksPerMillisecond) > wait_time_ms)
                 {
                     LLErrorMessage.Text = "Motion Timeout!";
                     break;
@@ -332,7 +331,7 @@ namespace mjAutomationTools
             {
                 Application.DoEvents();
 
-                if (((DateTime.Now.Ticks - start_tick) / 10000.0) > 3000.0)
+                if (((DateTime.Now.Ticks - start_tick) / (double)TimeSpan.TicksPerMillisecond) > 3000.0)
                 {
                     break;
                 }

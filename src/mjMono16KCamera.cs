@@ -16,9 +16,9 @@ namespace mjAutomationTools
 
         private void MultiCamCallback(ref Euresys.MultiCam.MC.SIGNALINFO signal_info)
         {
-            // Signal 1 is treated as a finished frame; any other signal is logged and reported
-            // through CaptureNotify.
-            if (signal_info.Signal == 1)
+            // A surface-processing signal is a finished frame; any other signal is logged and
+            // reported through CaptureNotify.
+            if (signal_info.Signal == Euresys.MultiCam.MC.SIG_SURFACE_PROCESSING)
             {
                 ProcessingCallback(signal_info);
                 // Incremented after the event, so listeners see the id of the frame being

@@ -460,7 +460,7 @@ namespace mjAutomationTools
                     // Smoothed passes per second: the new rate weighs one fifth against four
                     // fifths history. A pass of 5 ms gives 10,000,000 / 50,000 = 200; with an old
                     // value of 100 the result is (400 + 200) / 5 = 120.
-                    m_fps = (m_fps * 4 + (double)10000000 / (DateTime.Now.Ticks - start_tick)) / 5;
+                    m_fps = (m_fps * 4 + (double)TimeSpan.TicksPerSecond / (DateTime.Now.Ticks - start_tick)) / 5;
                 }
             }
             catch (Exception e)
