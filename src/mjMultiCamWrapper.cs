@@ -324,14 +324,11 @@ namespace mjAutomationTools
                 String.Format("Cannot get parameter '{0}'", parameter_name));
         }
 
-        /// <summary>
-        /// The parameter named Boolean is the numeric parameter id, as in the other overloads.
-        /// </summary>
-        public static bool GetParam(UInt32 instance, UInt32 Boolean, out Int64 value)
+        public static bool GetParam(UInt32 instance, UInt32 parameter_id, out Int64 value)
         {
             return CheckSuccess(
-                Euresys.MultiCam.MC.NativeMethods.McGetParamInt64(instance, Boolean, out value),
-                String.Format("Cannot get parameter '{0}'", Boolean));
+                Euresys.MultiCam.MC.NativeMethods.McGetParamInt64(instance, parameter_id, out value),
+                String.Format("Cannot get parameter '{0}'", parameter_id));
         }
 
         public static bool GetParam(UInt32 instance, String parameter_name, out Int64 value)
