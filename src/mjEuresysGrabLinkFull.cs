@@ -6,8 +6,6 @@ namespace mjAutomationTools
 {
     public class mjEuresysGrabLinkFull : mjCaptureControlDevice
     {
-        private const int MAX_VALUE_LENGTH = 1024;
-
         private int m_device_id;                       //ID of the MultiCam device on your system
         private uint[] m_channel_instance;
 

@@ -309,7 +309,6 @@ namespace mjAutomationTools
                 m_com_port.Write(cmd);
                 m_log_file.WriteLog(m_name + " - Send Command: " + cmd);
                 Thread.Sleep(20);
-                result = "";
                 result = m_com_port.ReadExisting().Trim();
                 m_log_file.WriteLog(m_name + " - Return: " + result);
             }
